@@ -1,0 +1,10 @@
+public enum MessengerMessageType
+{
+	InitialSceneSetupBegin,
+	InitialSceneSetupEnd,
+	LoadSavedGameData,
+	PreSavedGameData,
+	OpenFileCabinet,
+	CloseFileCabinet,
+	EndConversation
+}
