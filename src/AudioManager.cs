@@ -122,9 +122,7 @@ public class AudioManager : MonoBehaviour
 
 		for (int index = 0; index < NumEffects; ++index)
 		{
-			// Every pooled source gets the same name, since the suffix is the literal 0, not the
-			// index.
-			GameObject EffectSourceObject = new GameObject("EffectSource" + 0);
+			GameObject EffectSourceObject = new GameObject("EffectSource" + index);
 			EffectSourceObject.transform.parent = gameObject.transform;
 			AudioSource EffectSource = (AudioSource)EffectSourceObject.AddComponent(typeof(AudioSource));
 			EffectSource.playOnAwake = false;

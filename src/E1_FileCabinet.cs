@@ -47,11 +47,11 @@ public class E1_FileCabinet : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Snaps shut at once without setting Mode, so an open that is still running keeps going.
+	/// Open's twin: slides back shut after the same wait, and takes over an open still running.
 	/// </summary>
 	private void Close(bool b)
 	{
-		gameObject.transform.position = ClosedPosition;
+		Mode = ModeType.Close;
 		fTime = 0;
 	}
 
