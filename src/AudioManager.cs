@@ -12,19 +12,19 @@ public class AudioManager : MonoBehaviour
 {
 	public enum MusicModeType
 	{
-		None = 0x0,
-		Background = 0x1,
-		Character = 0x2
+		None = 0,
+		Background = 1,
+		Character = 2
 	}
 	/// <summary>
 	/// Number of pooled effect sources created in Awake.
 	/// </summary>
-	public const int NumEffects = 0x6;
+	public const int NumEffects = 6;
 
 	/// <summary>
 	/// Set by Awake, so the last AudioManager to wake wins.
 	/// </summary>
-	private static AudioManager Instance = (AudioManager)null;
+	private static AudioManager Instance = null;
 
 	protected AudioSource VoiceSource;
 
@@ -40,7 +40,7 @@ public class AudioManager : MonoBehaviour
 
 	public AudioSource ReceiveSound;
 
-	protected AudioManager.MusicModeType CurrentMusicMode;
+	protected MusicModeType CurrentMusicMode;
 
 	protected BackgroundTrack CurrentBackgroundTrack;
 
@@ -118,7 +118,7 @@ public class AudioManager : MonoBehaviour
 			VoiceSource = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
 		}
 		VoiceSource.playOnAwake = false;
-		EffectsSources = (new List<AudioSource>());
+		EffectsSources = new List<AudioSource>();
 
 		for (int index = 0; index < NumEffects; ++index)
 		{
@@ -167,7 +167,7 @@ public class AudioManager : MonoBehaviour
 			CurrentCharacterTrack.Source.Play();
 			// Volume is set after Play; this track starts at full music volume, with no fade in.
 			CurrentCharacterTrack.Source.volume = CurrentProfile.GetMusicVolume();
-			CurrentMusicMode = AudioManager.MusicModeType.Character;
+			CurrentMusicMode = MusicModeType.Character;
 			bMusicDucked = false;
 			// With bMusicDucked false, these duck values stay idle until DuckMusic runs.
 			bDuckingIn = true;
@@ -217,7 +217,7 @@ public class AudioManager : MonoBehaviour
 	/// </summary>
 	public void StopCharacterTrack()
 	{
-		if (CurrentMusicMode == AudioManager.MusicModeType.Character)
+		if (CurrentMusicMode == MusicModeType.Character)
 		{
 			StopCurrentTrack();
 			PlayBackgroundTrack();
@@ -235,12 +235,12 @@ public class AudioManager : MonoBehaviour
 			CurrentCharacterTrack.Source.Stop();
 			break;
 		}
-		CurrentMusicMode = AudioManager.MusicModeType.None;
+		CurrentMusicMode = MusicModeType.None;
 	}
 
 	private void InitializeMusic()
 	{
-		CurrentMusicMode = AudioManager.MusicModeType.None;
+		CurrentMusicMode = MusicModeType.None;
 		PlayBackgroundTrack();
 	}
 
@@ -254,7 +254,7 @@ public class AudioManager : MonoBehaviour
 			CurrentBackgroundTrack = BackgroundTracks[0];
 			CurrentBackgroundTrack.Source.Play();
 			CurrentBackgroundTrack.Source.volume = CurrentProfile.GetMusicVolume();
-			CurrentMusicMode = AudioManager.MusicModeType.Background;
+			CurrentMusicMode = MusicModeType.Background;
 			bMusicDucked = false;
 			bDuckingIn = true;
 			DuckSource = CurrentBackgroundTrack.Source.volume;

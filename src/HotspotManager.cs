@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class HotspotManager : MonoBehaviour
 {
-	private static HotspotManager Instance = (HotspotManager)null;
+	private static HotspotManager Instance = null;
 
 	public Hotspot[] Hotspots;
 

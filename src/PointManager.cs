@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class PointManager : MonoBehaviour
 {
-	private static PointManager Instance = (PointManager)null;
+	private static PointManager Instance = null;
 
 	public Transform[] Points;
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ProfileManager : MonoBehaviour
 {
-	private static ProfileManager Instance = (ProfileManager)null;
+	private static ProfileManager Instance = null;
 
 	public float MusicVolume = 1f;
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class SaveGameManager : MonoBehaviour
 {
-	private static SaveGameManager Instance = (SaveGameManager)null;
+	private static SaveGameManager Instance = null;
 
 	protected SaveGameData CurrentData;
 
