@@ -96,8 +96,6 @@ public class AudioManager : MonoBehaviour
 	/// </summary>
 	public AudioSource GetLevelEffect(string Name)
 	{
-
-
 		for (int index = 0; index < LevelEffects.Length; ++index)
 		{
 			if (LevelEffects[index].gameObject.name == Name)
@@ -146,8 +144,6 @@ public class AudioManager : MonoBehaviour
 
 	public void PlayCharacterTrack(PublicConstants.Character C)
 	{
-
-
 		// If several tracks share the character, the last one in the array is used.
 		CharacterTrack characterTrack = null;
 		if (CharacterTracks != null && CharacterTracks.Length > 0)
@@ -192,7 +188,7 @@ public class AudioManager : MonoBehaviour
 			{
 				CurrentBackgroundTrack.Source.volume = MV;
 			}
-			else if ((bDuckingIn) && (DuckTime > 0.25f))
+			else if (bDuckingIn && DuckTime > 0.25f)
 			{
 				CurrentBackgroundTrack.Source.volume = MV;
 			}
@@ -203,7 +199,7 @@ public class AudioManager : MonoBehaviour
 			{
 				CurrentCharacterTrack.Source.volume = MV;
 			}
-			else if ((bDuckingIn) && (DuckTime > 0.25f))
+			else if (bDuckingIn && DuckTime > 0.25f)
 			{
 				CurrentCharacterTrack.Source.volume = MV;
 			}
@@ -316,16 +312,16 @@ public class AudioManager : MonoBehaviour
 		switch (CurrentMusicMode)
 		{
 		case MusicModeType.Background:
-			if ((CurrentBackgroundTrack.Source.timeSamples >= CurrentBackgroundTrack.EndPoint) ||
-				(!CurrentBackgroundTrack.Source.isPlaying))
+			if (CurrentBackgroundTrack.Source.timeSamples >= CurrentBackgroundTrack.EndPoint ||
+				!CurrentBackgroundTrack.Source.isPlaying)
 			{
 				CurrentBackgroundTrack.Source.Play();
 				CurrentBackgroundTrack.Source.timeSamples = CurrentBackgroundTrack.LoopPoint;
 			}
 			break;
 		case MusicModeType.Character:
-			if ((CurrentCharacterTrack.Source.timeSamples >= CurrentCharacterTrack.EndPoint) ||
-				(!CurrentCharacterTrack.Source.isPlaying))
+			if (CurrentCharacterTrack.Source.timeSamples >= CurrentCharacterTrack.EndPoint ||
+				!CurrentCharacterTrack.Source.isPlaying)
 			{
 				CurrentCharacterTrack.Source.Play();
 				CurrentCharacterTrack.Source.timeSamples = CurrentCharacterTrack.LoopPoint;
@@ -340,20 +336,20 @@ public class AudioManager : MonoBehaviour
 	/// </summary>
 	public void DuckMusic()
 	{
-		if ((!bMusicDucked) || (!bDuckingIn))
+		if (!bMusicDucked || !bDuckingIn)
 		{
 			switch (CurrentMusicMode)
 			{
 			case MusicModeType.Background:
 				DuckSource = CurrentBackgroundTrack.Source.volume;
-				DuckDestination = (CurrentProfile.GetMusicVolume() * 0.1f);
+				DuckDestination = CurrentProfile.GetMusicVolume() * 0.1f;
 				bMusicDucked = true;
 				bDuckingIn = true;
 				DuckTime = 0f;
 				break;
 			case MusicModeType.Character:
 				DuckSource = CurrentCharacterTrack.Source.volume;
-				DuckDestination = (CurrentProfile.GetMusicVolume() * 0.1f);
+				DuckDestination = CurrentProfile.GetMusicVolume() * 0.1f;
 				bMusicDucked = true;
 				bDuckingIn = true;
 				DuckTime = 0f;
@@ -367,7 +363,7 @@ public class AudioManager : MonoBehaviour
 	/// </summary>
 	public void FinishDucking()
 	{
-		if ((bMusicDucked) && (bDuckingIn))
+		if (bMusicDucked && bDuckingIn)
 		{
 			switch (CurrentMusicMode)
 			{
@@ -434,15 +430,14 @@ public class AudioManager : MonoBehaviour
 	{
 		EffectsSources.Add(S);
 		S.Play();
-		S.volume = (BaseVol * CurrentProfile.GetEffectsVolume());
+		S.volume = BaseVol * CurrentProfile.GetEffectsVolume();
 	}
 
 	public AudioSource PlayVoice(AudioClip C)
 	{
 		VoiceSource.clip = C;
 		VoiceSource.Play();
-		float VV = CurrentProfile.GetVoiceVolume();
-		VoiceSource.volume = VV;
+		VoiceSource.volume = CurrentProfile.GetVoiceVolume();
 		return VoiceSource;
 	}
 
@@ -473,7 +468,6 @@ public class AudioManager : MonoBehaviour
 			OnVoicePlayCallback();
 		}
 		VoiceSource.Play();
-		float VV = CurrentProfile.GetVoiceVolume();
-		VoiceSource.volume = VV;
+		VoiceSource.volume = CurrentProfile.GetVoiceVolume();
 	}
 }
