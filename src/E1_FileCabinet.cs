@@ -21,7 +21,6 @@ public class E1_FileCabinet : MonoBehaviour
 
 	protected float fTime;
 
-
 	private void Awake()
 	{
 		ClosedPosition = gameObject.transform.position;
@@ -61,17 +60,17 @@ public class E1_FileCabinet : MonoBehaviour
 		{
 			fTime += Time.deltaTime;
 			// Motion time, e.g. at 1.80 s elapsed it is 0.15.
-			float FTime = Mathf.Max(0, (fTime - Delay));
-			if (FTime > Length)
+			float MotionTime = Mathf.Max(0, fTime - Delay);
+			if (MotionTime > Length)
 			{
-				FTime = Length;
+				MotionTime = Length;
 				Finish();
 			}
 			else
 			{
-				// The slide takes only the second half of Length, e.g. FTime 0.1875 gives Tween
+				// The slide takes only the second half of Length, e.g. MotionTime 0.1875 gives Tween
 				// 0.5.
-				float Tween = Mathf.Max(0, (FTime - (Length / 2))) / (Length / 2);
+				float Tween = Mathf.Max(0, MotionTime - Length / 2) / (Length / 2);
 				UpdatePosition(Tween);
 			}
 		}
