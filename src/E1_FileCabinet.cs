@@ -68,8 +68,8 @@ public class E1_FileCabinet : MonoBehaviour
 			}
 			else
 			{
-				// The slide takes only the second half of Length, e.g. MotionTime 0.1875 gives Tween
-				// 0.5.
+				// The slide takes only the second half of Length, e.g. MotionTime 0.1875 gives
+				// Tween 0.5.
 				float Tween = Mathf.Max(0, MotionTime - Length / 2) / (Length / 2);
 				UpdatePosition(Tween);
 			}
