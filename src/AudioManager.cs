@@ -191,6 +191,7 @@ public class AudioManager : MonoBehaviour
 			else if (bDuckingIn && DuckTime > 0.25f)
 			{
 				CurrentBackgroundTrack.Source.volume = MV;
+				DuckDestination = MV;
 			}
 			break;
 		case MusicModeType.Character:
@@ -202,6 +203,7 @@ public class AudioManager : MonoBehaviour
 			else if (bDuckingIn && DuckTime > 0.25f)
 			{
 				CurrentCharacterTrack.Source.volume = MV;
+				DuckDestination = MV;
 			}
 			break;
 		}

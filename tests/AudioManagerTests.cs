@@ -98,6 +98,7 @@ public class AudioManagerTests : Scene
 		Assert.Equal(Ducking, Background.volume);
 		Engine.RunFrame(0.2f);
 		Audio.SetMusicVolume(0.9f);
+		Engine.RunFrame(0.1f);
 		Assert.Equal(0.9f, Background.volume);
 	}
 

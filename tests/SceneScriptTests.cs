@@ -115,6 +115,12 @@ public class SceneScriptTests : Scene
 		AssertAt(new Vector3(5.4f, 1, 0), Cabinet.transform.position);
 		Engine.RunFrame(0.3f);
 		AssertAt(new Vector3(5, 1, 0), Cabinet.transform.position);
+		Messenger<bool>.Broadcast(MessengerMessageType.OpenFileCabinet, true);
+		Engine.RunFrame(1f);
+		Messenger<bool>.Broadcast(MessengerMessageType.CloseFileCabinet, true);
+		Engine.RunFrame(1f);
+		Engine.RunFrame(1f);
+		AssertAt(new Vector3(5, 1, 0), Cabinet.transform.position);
 	}
 
 	[Theory]
