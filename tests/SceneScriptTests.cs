@@ -118,8 +118,7 @@ public class SceneScriptTests : Scene
 		Messenger<bool>.Broadcast(MessengerMessageType.OpenFileCabinet, true);
 		Engine.RunFrame(1f);
 		Messenger<bool>.Broadcast(MessengerMessageType.CloseFileCabinet, true);
-		Engine.RunFrame(1f);
-		Engine.RunFrame(1f);
+		Engine.RunFrame(2f);
 		AssertAt(new Vector3(5, 1, 0), Cabinet.transform.position);
 	}
 
